@@ -30,7 +30,7 @@ namespace InstallAddin
 
         string addinpath;
         int revint;
-        if (int.TryParse(addinrev, out revint) && !(revint < 2027))
+        if (int.TryParse(addinrev, out revint) && revint >= 2027)
         {
           string programfile = System.Environment.GetEnvironmentVariable("ProgramW6432");
           addinpath = programfile + "\\Autodesk\\Revit\\Addins\\" + addinrev;
