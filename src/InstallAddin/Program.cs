@@ -37,8 +37,8 @@ namespace InstallAddin
         }
         else
         {
-          string addinfile = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData);
-          addinpath = addinfile + "\\Autodesk\\Revit\\Addins\\" + addinrev;
+          string programdata = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData);
+          addinpath = programdata + "\\Autodesk\\Revit\\Addins\\" + addinrev;
         }
 
         try
